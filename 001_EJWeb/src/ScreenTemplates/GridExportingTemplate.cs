@@ -1,0 +1,108 @@
+using Microsoft.LightSwitch;
+using Microsoft.LightSwitch.Designers.ScreenTemplates.Model;
+using System;
+using System.Resources;
+using Microsoft.LightSwitch.Model;
+using Microsoft.LightSwitch.Model.Storage; // ContentItem
+using Microsoft.LightSwitch.Model.Server;
+using System.Collections.Generic;
+using EJ.Web.Resources;
+using EJ.Web.Editors;
+
+namespace EJ.Web.ScreenTemplates
+{
+    /// <summary>
+    /// Screen template that lays out an ejGrid with export toolbar items for the chosen collection.
+    /// </summary>
+    class GridExportingTemplate : IScreenTemplate, IScreenTemplateMetadata
+    {
+        internal const string TemplateId = "EJ.Web:GridExportingTemplate";
+
+        public void Generate(IScreenTemplateHost host)
+        {
+            string keyString = string.Empty;
+            // Without a primary data source the screen is left empty.
+            if (host.PrimaryDataSourceProperty != null)
+            {
+                // RootDataSource is Collection, so the primary property is expected to be a
+                // collection; otherwise the cast throws.
+                ScreenCollectionProperty collectionProp = (ScreenCollectionProperty)host.PrimaryDataSourceProperty;
+                IDataType elementType = host.FindGlobalModelItem<ISequenceType>(collectionProp.PropertyType).ElementType;
+                string gridName = elementType.Name + "List";
+
+
+                ContentItem gridContentItem = host.AddContentItem(host.ScreenTabPagesContentItem, gridName, ContentItemKind.Group);
+
+                // Add grid for exporting collection
+                ContentItem editButtonContentItem = host.AddContentItem(gridContentItem, elementType.Name, host.PrimaryDataSourceProperty);
+
+                // Fixes the widget to ejGrid, which the render link reads when it regenerates
+                // code.
+                editButtonContentItem.View = "EJ.Web:CollectionCustomControl";
+                host.SetControlPropertyValue(editButtonContentItem, "EJ.Web:CollectionCustomControl", "Control", "ejGrid");
+
+                // Expand the grid content item
+                host.ExpandContentItem(editButtonContentItem);
+
+                // Provide the required code-behind for the grid
+                string editButtonClickCode = EJControlResource.ejGridExporting;
+                // Screen name plus item name form the element id the exporting grid binds to.
+                host.AddScreenCodeBehind(string.Format(editButtonClickCode, host.ScreenName, editButtonContentItem.Name));
+
+                 // Records the exporting variant so a later widget change replaces this block in
+                 // the code file.
+                 keyString = host.ScreenName + elementType.Name;
+                if (RenderedList.items.ContainsKey(keyString))
+                {
+                    RenderedList.items[keyString] = "ejGridExporting";
+                }
+                else
+                {
+                    RenderedList.items.Add(keyString, "ejGridExporting");
+
+                }
+            }
+        }
+
+        public string Description
+        {
+            get { return "GridExportingTemplate description"; } 
+        }
+
+        public string DisplayName
+        {
+            get { return "GridExporting Screen"; } 
+        }
+
+        public Uri PreviewImage
+        {
+            get { return new Uri("/EJ.Web.Design;component/Resources/ScreenTemplateImages/GridPagingTemplateLarge.png", UriKind.Relative); } 
+        }
+
+        public RootDataSourceType RootDataSource
+        {
+            get { return RootDataSourceType.Collection; }
+        }
+
+        public string ScreenNameFormat
+        {
+            get { return "{0}GridExportingTemplate"; } 
+        }
+
+        public Uri SmallIcon
+        {
+            get { return new Uri("/EJ.Web.Design;component/Resources/ScreenTemplateImages/GridPagingTemplateSmall.png", UriKind.Relative); } 
+        }
+
+        public bool SupportsChildCollections
+        {
+            get { return true; } 
+        }
+
+        public string TemplateName
+        {
+            get { return TemplateId; } 
+        }
+        
+    }
+}
