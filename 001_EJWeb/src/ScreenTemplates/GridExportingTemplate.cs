@@ -4,7 +4,6 @@ using System;
 using System.Resources;
 using Microsoft.LightSwitch.Model;
 using Microsoft.LightSwitch.Model.Storage; // ContentItem
-using Microsoft.LightSwitch.Model.Server;
 using System.Collections.Generic;
 using EJ.Web.Resources;
 using EJ.Web.Editors;

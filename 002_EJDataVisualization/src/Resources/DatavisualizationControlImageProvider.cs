@@ -3,7 +3,6 @@ using Microsoft.LightSwitch.BaseServices.ResourceService;
 using System.Windows.Media.Imaging;
 using System.Globalization;
 using System;
-using Microsoft.LightSwitch.Details.Model.Internal;
 
 namespace EJ.DataVisualization.Resources
 {
