@@ -49,8 +49,8 @@ namespace EJ.Web.Resources {
         
         /// <summary>
         ///   Looks up a localized string similar to 
-        ///##########################privatemethodscode##########################
-        ///##########################privatemethodscode##########################.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string BookMark {
             get {
@@ -59,11 +59,11 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $('#{0}{1}').ejAutoComplete({{
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $('#{0}{1}').ejAutoComplete({{
         ///            dataSource: [&quot;Utah&quot;, &quot;Ohio&quot;, &quot;Kyoto&quot;, &quot;America&quot;, &quot;London&quot;, &quot;Austin&quot;, &quot;Las vegas&quot;, &quot;Denver&quot;, &quot;Gilbert&quot;],
         ///        }});  
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejAutoComplete {
             get {
@@ -72,11 +72,11 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $('#{0}{1}').ejCircularGauge({{ 
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $('#{0}{1}').ejCircularGauge({{ 
         ///            
         ///        }});  
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejCircularGauge {
             get {
@@ -85,11 +85,11 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to   
-        ///        $('#{0}{1}').ejCurrencyTextBox({{
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $('#{0}{1}').ejCurrencyTextBox({{
         ///            currencySymbol:&apos;$&apos; , value: 1000
         ///        }});
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejCurrencyTextBox {
             get {
@@ -98,11 +98,11 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to   
-        ///        $(&apos;#{0}{1}&apos;).ejDatePicker({{  
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $(&apos;#{0}{1}&apos;).ejDatePicker({{  
         ///            dateFormat: &quot;MM/dd/yyyy&quot;,
         ///        }});  
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejDatePicker {
             get {
@@ -111,11 +111,11 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to   
-        ///        $(&apos;#{0}{1}&apos;).ejDateTimePicker({{  
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $(&apos;#{0}{1}&apos;).ejDateTimePicker({{  
         ///            dateFormat: &quot;MM/dd/yyyy hh:mm:ss tt&quot;,
         ///        }});  
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejDateTimePicker {
             get {
@@ -124,12 +124,12 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $('#{0}{1}').ejDigitalGauge({{ 
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $('#{0}{1}').ejDigitalGauge({{ 
         ///            font:{{size:&quot;15px&quot;}}, 
         ///            labelText: &quot;Label&quot;,
         ///        }});  
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejDigitalGauge {
             get {
@@ -138,11 +138,11 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $('#{0}{1}').ejDropDownList({{
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $('#{0}{1}').ejDropDownList({{
         ///            inputFields: {{ text: &quot;CategoryName&quot;, value: &quot;CategoryValue&quot;}},
         ///        }});  
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejDropDownList {
             get {
@@ -151,11 +151,11 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $('#{0}{1}').ejGrid({{
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $('#{0}{1}').ejGrid({{
         ///            allowPaging: true
         ///        }});  
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejGrid {
             get {
@@ -164,13 +164,13 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $('#{0}{1}').ejGrid({{
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $('#{0}{1}').ejGrid({{
         ///            allowPaging: true,
         ///            editSettings: {{ allowEditing: true, allowAdding: true, allowDeleting: true }},
         ///            toolbarSettings: {{ showToolbar: true, toolbarItems: [&quot;add&quot;, &quot;edit&quot;, &quot;delete&quot;, &quot;update&quot;, &quot;cancel&quot;] }}          
         ///        }});  
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejGridEditing {
             get {
@@ -179,12 +179,12 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $('#{0}{1}').ejGrid({{
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $('#{0}{1}').ejGrid({{
         ///            allowPaging: true,
         ///            allowFiltering: true
         ///        }});  
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejGridFiltering {
             get {
@@ -193,12 +193,12 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $('#{0}{1}').ejGrid({{
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $('#{0}{1}').ejGrid({{
         ///            allowPaging: true,
         ///            allowGrouping: true,
         ///        }});  
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejGridGrouping {
             get {
@@ -207,11 +207,11 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $('#{0}{1}').ejGrid({{
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $('#{0}{1}').ejGrid({{
         ///            allowPaging: true
         ///        }});  
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejGridPaging {
             get {
@@ -220,13 +220,13 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $('#{0}{1}').ejGrid({{
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $('#{0}{1}').ejGrid({{
         ///            allowPaging: true,
         ///            allowSorting: true,
         ///            sortSettings: {{ sortedColumns: [{{ field: &quot;&quot;, direction: &quot;Ascending&quot; }}] }}
         ///        }});  
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejGridSorting {
             get {
@@ -235,15 +235,16 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to
-        ///$(&quot;#{0}{1}&quot;).ejGrid({{
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $(&quot;#{0}{1}&quot;).ejGrid({{
         ///allowPaging: true,toolbarSettings: {{ toolbarItems: [&quot;exitToExcel&quot;, &quot;exitToPdf&quot;] }},
         ///exportToExcelAction: function (args) {{
         ///MessageBox.show(&quot;On export to excel action&quot;);
         ///}},
         ///exportToPdfAction : function (args) {{
         ///MessageBox.show(&quot;On export to pdf action&quot;);}}
-        ///}});.
+        ///}});
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejGridExporting {
             get {
@@ -252,11 +253,11 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $('#{0}{1}').ejLinearGauge({{ 
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $('#{0}{1}').ejLinearGauge({{ 
         ///   
         ///        }});  
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejLinearGauge {
             get {
@@ -265,13 +266,13 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to   
-        ///        $(&quot;#{0}{1}&quot;).ejMaskEdit({{  
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $(&quot;#{0}{1}&quot;).ejMaskEdit({{  
         ///            maskType: &quot;custom&quot;,
         ///            customMask: &quot;11&gt;c&lt;A!rrr&gt;CCa&lt;C@___-__-___&quot;,  
         ///            value: &quot;2?eMap?3526   -AS-KLI&quot;,
         ///        }});  
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejMaskEdit {
             get {
@@ -280,12 +281,12 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $(&apos;#{0}{1}&apos;).ejNumericTextBox({{  
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $(&apos;#{0}{1}&apos;).ejNumericTextBox({{  
         ///            value: 1000,
         ///            decimalPlaces:2,
         ///        }});
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejNumericTextBox {
             get {
@@ -294,12 +295,12 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to   
-        ///        $(&apos;#{0}{1}&apos;).ejPercentageTextBox({{  
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $(&apos;#{0}{1}&apos;).ejPercentageTextBox({{  
         ///            value: 1000,
         ///            decimalPlaces:2,
         ///        }});
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejPercentageTextBox {
             get {
@@ -308,13 +309,13 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $(&quot;#{0}{1}&quot;).ejProgressBar({{
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $(&quot;#{0}{1}&quot;).ejProgressBar({{
         ///            minimum: 1,
         ///            maximum: 10,
         ///            value: 3
         ///        }});
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejProgressBar {
             get {
@@ -323,11 +324,11 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $(&quot;#{0}{1}&quot;).ejRating({{
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $(&quot;#{0}{1}&quot;).ejRating({{
         ///            value: 2.5
         ///        }});
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejRating {
             get {
@@ -336,12 +337,12 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $(&quot;#{0}{1}&quot;).ejReportViewer({{
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $(&quot;#{0}{1}&quot;).ejReportViewer({{
         ///            reportPath: &quot;Defaultdataconnection/SalesOrders&quot;,
         ///            processingMode:&quot;remote&quot;
         ///        }});
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejReportViewer {
             get {
@@ -350,8 +351,7 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $(&apos;#{0}{1}&apos;).ejRTE({{
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $(&apos;#{0}{1}&apos;).ejRTE({{
         ///            //Set editor height
         ///            height: 400,
         ///
@@ -361,8 +361,8 @@ namespace EJ.Web.Resources {
         ///            //Customize the toolbar with necessary buttons
         ///            toolbarSettings: {{ toolbarItems: [&apos;bold&apos;, &apos;italic&apos;, &apos;underline&apos;, &apos;|&apos;, &apos;fontName&apos;, &apos;fontSize&apos;, &apos;fontColor&apos; ] }}
         ///        }});
-        ///
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejRTE {
             get {
@@ -371,18 +371,18 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $(&quot;#{0}{1}&quot;).ejSchedule({{
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $(&quot;#{0}{1}&quot;).ejSchedule({{
         ///            allowCellSelection : true,
         ///            workStartHour :  9,
         ///            workEndHour : 18,
         ///            views: [
-        ///                { option: &quot;Day&quot;, interval: 1 },
-        ///                { option: &quot;Week&quot;, interval: 1 },
-        ///                { option: &quot;Month&quot;, interval: 1 }
+        ///                {{ option: &quot;Day&quot;, interval: 1 }},
+        ///                {{ option: &quot;Week&quot;, interval: 1 }},
+        ///                {{ option: &quot;Month&quot;, interval: 1 }}
         ///            ],
         ///        }});   
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejSchedule {
             get {
@@ -391,31 +391,38 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $(&quot;#{0}{1}&quot;).ejSchedule({{
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $(&quot;#{0}{1}&quot;).ejSchedule({{
         ///            enableResources: true,
         ///            workStartHour :  9,
         ///            workEndHour : 18,
         ///            views: [
-        ///                { option: &quot;Day&quot;, interval: 1 },
-        ///                { option: &quot;Week&quot;, interval: 1 },
-        ///                { option: &quot;Month&quot;, interval: 1 }
+        ///                {{ option: &quot;Day&quot;, interval: 1 }},
+        ///                {{ option: &quot;Week&quot;, interval: 1 }},
+        ///                {{ option: &quot;Month&quot;, interval: 1 }}
         ///            ],
         ///            resources:[
         ///            {{
         ///                field: &quot;Place&quot;, title: &quot;Choose a place&quot;, name: &quot;Places&quot;, allowMultiple: true,
         ///                 dataSource: [
         ///                        //Option 1: Resource for scheduler that is local to page
-        ///                        {{ text: &apos;India&apos;, id: &apos;Place1&apos;, color: &apos;#359993&apos;, groupId:&apos;1&apos; , outOfOffice : false, description: &apos;India place&apos;   }
-        ///                        ,  {{ text: &apos;America&apos;, id: &apos;Place2&apos;, color: &apos;#d5f197&apos;, groupId:&apos;1&apos;, outOfOffice : true, description: &apos;America place&apos;}
-        ///                        ,  {{ text: &apos;China&apos;, id: &apos;Place3&apos;, color: &apos;#9d509e&apos;, groupId:&apos;2&apos;, outOfOffice : false, description: &apos;China place&apos;    }
-        ///                        ,  {{ text: &apos;Denmark&apos;, id: &apos;Place4&apos;, color: &apos;#9d5089&apos;, groupId:&apos;2&apos;, outOfOffice : true, description: &apos;Denmark place&apos;  }
+        ///                        {{ text: &apos;India&apos;, id: &apos;Place1&apos;, color: &apos;#359993&apos;, groupId:&apos;1&apos; , outOfOffice : false, description: &apos;India place&apos;   }}
+        ///                        ,  {{ text: &apos;America&apos;, id: &apos;Place2&apos;, color: &apos;#d5f197&apos;, groupId:&apos;1&apos;, outOfOffice : true, description: &apos;America place&apos;}}
+        ///                        ,  {{ text: &apos;China&apos;, id: &apos;Place3&apos;, color: &apos;#9d509e&apos;, groupId:&apos;2&apos;, outOfOffice : false, description: &apos;China place&apos;    }}
+        ///                        ,  {{ text: &apos;Denmark&apos;, id: &apos;Place4&apos;, color: &apos;#9d5089&apos;, groupId:&apos;2&apos;, outOfOffice : true, description: &apos;Denmark place&apos;  }}
         ///
         ///                 ], //End of place datasource
         ///            }}, //End of primary resource place
         ///            {{
         ///                field: &quot;Resource&quot;, title: &quot;Choose a resource&quot;, name: &quot;Resources&quot;, allowMultiple: true,
-        ///                 dataSource: [ [rest of string was truncated]&quot;;.
+        ///                 dataSource: [
+        ///                        {{ text: &apos;Room1&apos;, id: &apos;Resource1&apos;, color: &apos;#f8a398&apos;, groupId: &apos;Place1&apos; }},
+        ///                        {{ text: &apos;Room2&apos;, id: &apos;Resource2&apos;, color: &apos;#56ca95&apos;, groupId: &apos;Place2&apos; }}
+        ///                 ], //End of secondary resource datasource
+        ///            }} //End of secondary resource
+        ///            ]
+        ///        }});
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejScheduleMultipleResource {
             get {
@@ -424,13 +431,13 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $(&quot;#{0}{1}&quot;).ejSlider({{
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $(&quot;#{0}{1}&quot;).ejSlider({{
         ///            minValue: 1, 
         ///            maxValue: 100, 
         ///            values: [10,40]
         ///        }});
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejSlider {
             get {
@@ -439,11 +446,11 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  
-        ///        $(&quot;#{0}{1}&quot;).ejTagCloud({{
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $(&quot;#{0}{1}&quot;).ejTagCloud({{
         ///            timeDelay: 100,
         ///        }});  
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejTagCloud {
             get {
@@ -452,11 +459,11 @@ namespace EJ.Web.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to   
-        ///        $(&apos;#{0}{1}&apos;).ejTimePicker({{  
+        ///   Looks up a localized string similar to {0}{1}_EJComponent = $(&apos;#{0}{1}&apos;).ejTimePicker({{  
         ///            dateFormat: &quot;MM/dd/yyyy&quot;,
         ///        }});  
-        ///.
+        /////##########################privatemethodscode##########################
+        /////##########################privatemethodscode##########################.
         /// </summary>
         internal static string ejTimePicker {
             get {

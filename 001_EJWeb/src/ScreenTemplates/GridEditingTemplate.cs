@@ -54,11 +54,11 @@ namespace EJ.Web.ScreenTemplates
                 keyString = host.ScreenName + elementType.Name;
                 if (RenderedList.items.ContainsKey(keyString))
                 {
-                    RenderedList.items[keyString] = "ejGridEditing";
+                    RenderedList.items[keyString] = "ejGrid";
                 }
                 else
                 {
-                    RenderedList.items.Add(keyString, "ejGridEditing");
+                    RenderedList.items.Add(keyString, "ejGrid");
 
                 }
             }

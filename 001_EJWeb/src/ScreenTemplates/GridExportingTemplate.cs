@@ -48,16 +48,16 @@ namespace EJ.Web.ScreenTemplates
                 // Screen name plus item name form the element id the exporting grid binds to.
                 host.AddScreenCodeBehind(string.Format(editButtonClickCode, host.ScreenName, editButtonContentItem.Name));
 
-                 // Records the exporting variant so a later widget change replaces this block in
-                 // the code file.
+                 // Records ejGrid, the widget set in Control, so a later widget change replaces
+                 // this block in the code file.
                  keyString = host.ScreenName + elementType.Name;
                 if (RenderedList.items.ContainsKey(keyString))
                 {
-                    RenderedList.items[keyString] = "ejGridExporting";
+                    RenderedList.items[keyString] = "ejGrid";
                 }
                 else
                 {
-                    RenderedList.items.Add(keyString, "ejGridExporting");
+                    RenderedList.items.Add(keyString, "ejGrid");
 
                 }
             }

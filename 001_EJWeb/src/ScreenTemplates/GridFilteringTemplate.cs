@@ -48,16 +48,16 @@ namespace EJ.Web.ScreenTemplates
                 host.AddScreenCodeBehind(string.Format(editButtonClickCode, host.ScreenName, editButtonContentItem.Name));
 
 
-                // Records the filtering variant so a later widget change replaces this block in
-                // the code file.
+                // Records ejGrid, the widget set in Control, so a later widget change replaces
+                // this block in the code file.
                 keyString = host.ScreenName + elementType.Name;
                 if (RenderedList.items.ContainsKey(keyString))
                 {
-                    RenderedList.items[keyString] = "ejGridFiltering";
+                    RenderedList.items[keyString] = "ejGrid";
                 }
                 else
                 {
-                    RenderedList.items.Add(keyString, "ejGridFiltering");
+                    RenderedList.items.Add(keyString, "ejGrid");
 
                 }
             }

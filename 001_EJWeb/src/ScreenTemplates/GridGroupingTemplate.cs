@@ -95,11 +95,11 @@ namespace EJ.Web.ScreenTemplates
                 // instead of throwing on a duplicate Add.
                 if (RenderedList.items.ContainsKey(control))
                 {
-                    RenderedList.items[control] = "ejGridGrouping";
+                    RenderedList.items[control] = "ejGrid";
                 }
                 else
                 {
-                    RenderedList.items.Add(control, "ejGridGrouping");
+                    RenderedList.items.Add(control, "ejGrid");
                 }
             }
         }

@@ -94,11 +94,11 @@ namespace EJ.Web.ScreenTemplates
                 // instead of throwing on a duplicate Add.
                 if (RenderedList.items.ContainsKey(control))
                 {
-                    RenderedList.items[control] = "ejGridPaging";
+                    RenderedList.items[control] = "ejGrid";
                 }
                 else
                 {
-                    RenderedList.items.Add(control, "ejGridPaging");
+                    RenderedList.items.Add(control, "ejGrid");
                 }
             }
         }

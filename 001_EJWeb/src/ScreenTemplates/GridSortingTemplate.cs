@@ -95,11 +95,11 @@ namespace EJ.Web.ScreenTemplates
                 // instead of throwing on a duplicate Add.
                 if (RenderedList.items.ContainsKey(control))
                 {
-                    RenderedList.items[control] = "ejGridSorting";
+                    RenderedList.items[control] = "ejGrid";
                 }
                 else
                 {
-                    RenderedList.items.Add(control, "ejGridSorting");
+                    RenderedList.items.Add(control, "ejGrid");
                 }
             }
         }

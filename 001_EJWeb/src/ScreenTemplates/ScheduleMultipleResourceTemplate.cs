@@ -96,11 +96,11 @@ namespace EJ.Web.ScreenTemplates
                 // instead of throwing on a duplicate Add.
                 if (RenderedList.items.ContainsKey(control))
                 {
-                    RenderedList.items[control] = "ejScheduleMultipleResource";
+                    RenderedList.items[control] = "ejSchedule";
                 }
                 else
                 {
-                    RenderedList.items.Add(control, "ejScheduleMultipleResource");
+                    RenderedList.items.Add(control, "ejSchedule");
                 }
             }
         }
