@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using EJ.Web.Editors;
 using EJ.Web.Resources;
@@ -91,21 +90,11 @@ namespace EJ.Design.Tests
         }
 
         /// <summary>
-        /// Clicks the render-code link as EJWebControl does, on a code file that holds the given text.
+        /// Clicks the render-code link as EJWebControl does.
         /// </summary>
         static string Render(IBindablePropertyEntry controlEntry, string fileText)
         {
-            string path = Path.GetTempFileName();
-            try
-            {
-                File.WriteAllText(path, fileText);
-                Content.WriteContent(CodeSnippet.GetCodeBlock(controlEntry, "Screen", "Item", path), path);
-                return File.ReadAllText(path);
-            }
-            finally
-            {
-                File.Delete(path);
-            }
+            return CodeFile.AfterClick(fileText, path => Content.WriteContent(CodeSnippet.GetCodeBlock(controlEntry, "Screen", "Item", path), path));
         }
 
         static PropertyEntry Control(string widget)

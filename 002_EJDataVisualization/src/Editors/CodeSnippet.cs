@@ -83,8 +83,18 @@ namespace EJ.DataVisualization.Editors
                     return Resources.EJVisualizationResource.ejBulletGraph;
                 case "ejChart":
                     return Resources.EJVisualizationResource.ejChart;
+                case "ejChart3D":
+                    return Resources.EJVisualizationResource.ejChart3D;
+                case "ejChartCombination":
+                    return Resources.EJVisualizationResource.ejChartCombination;
+                case "ejChartLive":
+                    return Resources.EJVisualizationResource.ejChartLive;
+                case "ejChartMultipleAxes":
+                    return Resources.EJVisualizationResource.ejChartMultipleAxes;
                 case "ejRangeNavigator":
                     return Resources.EJVisualizationResource.ejRangeNavigator;
+                case "ejRangeNavigatorNumeric":
+                    return Resources.EJVisualizationResource.ejRangeNavigatorNumeric;
                 case "ejTreeMap":
                     return Resources.EJVisualizationResource.ejTreeMap;
                 case "ejMap":

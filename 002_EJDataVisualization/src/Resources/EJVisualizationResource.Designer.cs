@@ -50,7 +50,8 @@ namespace EJ.DataVisualization.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to $(&quot;#{0}_{1}_ejBulletGraph&quot;).ejBulletGraph({clientSide:{selected:function(e) {write code here.}}});.
+        ///   Looks up a localized string similar to $(&quot;#{0}_{1}&quot;).ejBulletGraph({{clientSide:{{selected:function(e) {{/* write code here. */}}}}}});
+        ///$(&quot;&lt;Bookmark&gt;&quot;);.
         /// </summary>
         internal static string ejBulletGraph {
             get {
@@ -59,7 +60,8 @@ namespace EJ.DataVisualization.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to $(&quot;#{0}_{1}_ejChart&quot;).ejChart({clientSide:{labelRender:function(e){write code here.}}});.
+        ///   Looks up a localized string similar to $(&quot;#{0}_{1}&quot;).ejChart({{clientSide:{{labelRender:function(e){{/* write code here. */}}}}}});
+        ///$(&quot;&lt;Bookmark&gt;&quot;);.
         /// </summary>
         internal static string ejChart {
             get {
@@ -104,7 +106,8 @@ namespace EJ.DataVisualization.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to $(&quot;#{0}_{1}_ejRangeNavigator&quot;).ejRangeNavigator({clientSide:{rangeSelectorChanging:function(e){write code here.}}});.
+        ///   Looks up a localized string similar to $(&quot;#{0}_{1}&quot;).ejRangeNavigator({{clientSide:{{rangeSelectorChanging:function(e){{/* write code here. */}}}}}});
+        ///$(&quot;&lt;Bookmark&gt;&quot;);.
         /// </summary>
         internal static string ejRangeNavigator {
             get {
@@ -119,7 +122,8 @@ namespace EJ.DataVisualization.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to $(&quot;#{0}_{1}_ejTreeMap&quot;).ejTreeMap({clientSide:{legendItemsRendering:function(e){write code here.}}});.
+        ///   Looks up a localized string similar to $(&quot;#{0}_{1}&quot;).ejTreeMap({{clientSide:{{legendItemsRendering:function(e){{/* write code here. */}}}}}});
+        ///$(&quot;&lt;Bookmark&gt;&quot;);.
         /// </summary>
         internal static string ejTreeMap {
             get {
@@ -128,7 +132,7 @@ namespace EJ.DataVisualization.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to &lt;Empty&gt;.
+        ///   Looks up a localized string similar to .
         /// </summary>
         internal static string Empty {
             get {

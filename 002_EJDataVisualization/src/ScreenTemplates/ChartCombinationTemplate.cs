@@ -49,8 +49,8 @@ namespace EJ.DataVisualization.ScreenTemplates
                 ContentItem tabGroup = host.AddContentItem(host.ScreenTabPagesContentItem, tabGroupName, ContentItemKind.Group);
                 var childItem = host.AddContentItem(tabGroup, entityType.Name, host.PrimaryDataSourceProperty);
                 childItem.View = "EJ.DataVisualization:CollectionCustomControl";
-                // The value ejChartCombination has no case in GetCodeTemplate, so the edit link
-                // maps it to the Empty resource.
+                // The Control value must match a key that GetCodeTemplate recognizes for the edit
+                // link to regenerate the script.
                 host.SetControlPropertyValue(childItem, "EJ.DataVisualization:CollectionCustomControl", "Control", "ejChartCombination");
                 host.ExpandContentItem(childItem);
                 // add screen code
