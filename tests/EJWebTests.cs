@@ -83,7 +83,7 @@ namespace EJ.Design.Tests
         [MemberData(nameof(WidgetNames))]
         public void WidgetStringIsABlockBetweenMarkerAndBookMark(string name)
         {
-            string block = string.Format(EJControlResource.ResourceManager.GetString(name), "Screen", "Item");
+            string block = Block(name);
 
             Assert.StartsWith(string.Format(EJControlResource.RenderFormat, "Screen", "Item"), block);
             Assert.EndsWith(EJControlResource.BookMark, block);
