@@ -12,6 +12,7 @@ using System.IO;
 using EnvDTE;
 using Microsoft.VisualStudio.Shell;
 using System;
+using System.Linq;
 
 namespace EJ.DataVisualization.Editors
 {
@@ -64,7 +65,7 @@ namespace EJ.DataVisualization.Editors
                     {
                         case ("12.0"):
                         case ("14.0"):
-                             if (project.ProjectItems.Item("Screens") == null)
+                             if (!project.ProjectItems.Cast<ProjectItem>().Any(p => string.Equals(p.Name, "Screens", StringComparison.OrdinalIgnoreCase)))
                              {
                                  project.ProjectItems.AddFolder("Screens", "{6BB5F8EF-4483-11D3-8BCF-00C04F8EC28C}");
                              }
@@ -83,7 +84,7 @@ namespace EJ.DataVisualization.Editors
                             dte.ActiveDocument.ProjectItem.ProjectItems.Item((string)screenName + ".lsml.js").Open(EnvDTE.Constants.vsViewKindPrimary).Visible = true;
                             break;
                         case ("11.0"):
-                            if (project.ProjectItems.Item("UserCode") == null)
+                            if (!project.ProjectItems.Cast<ProjectItem>().Any(p => string.Equals(p.Name, "UserCode", StringComparison.OrdinalIgnoreCase)))
                             {
                                 project.ProjectItems.AddFolder("UserCode", "{6BB5F8EF-4483-11D3-8BCF-00C04F8EC28C}");
                             }
