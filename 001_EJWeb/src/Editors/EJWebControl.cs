@@ -1,5 +1,6 @@
 using Microsoft.LightSwitch.Designers.PropertyPages.ViewModel;
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -74,7 +75,7 @@ namespace EJ.Web.Editors
                 // "{document}.js", nested under it via DependentUpon.
                 if (dte.Version == "12.0" || dte.Version == "14.0")
                 {
-                    if (projWithFile.ProjectItems.Item("Screens") == null)
+                    if (!projWithFile.ProjectItems.Cast<ProjectItem>().Any(p => string.Equals(p.Name, "Screens", StringComparison.OrdinalIgnoreCase)))
                     {
                         projWithFile.ProjectItems.AddFolder("Screens", "{6BB5F8EF-4483-11D3-8BCF-00C04F8EC28C}");
                     }
@@ -94,7 +95,7 @@ namespace EJ.Web.Editors
                 }
                 else if (dte.Version == "11.0")
                 {
-                    if (projWithFile.ProjectItems.Item("UserCode") == null)
+                    if (!projWithFile.ProjectItems.Cast<ProjectItem>().Any(p => string.Equals(p.Name, "UserCode", StringComparison.OrdinalIgnoreCase)))
                     {
                         projWithFile.ProjectItems.AddFolder("UserCode", "{6BB5F8EF-4483-11D3-8BCF-00C04F8EC28C}");
                     }
