@@ -67,7 +67,7 @@ namespace EJ.DataVisualization.Editors
                         case ("14.0"):
                              if (!project.ProjectItems.Cast<ProjectItem>().Any(p => string.Equals(p.Name, "Screens", StringComparison.OrdinalIgnoreCase)))
                              {
-                                 project.ProjectItems.AddFolder("Screens", "{6BB5F8EF-4483-11D3-8BCF-00C04F8EC28C}");
+                                 project.ProjectItems.AddFolder("Screens", EnvDTE.Constants.vsProjectItemKindPhysicalFolder);
                              }
                             // The script sits next to the active screen document, named after it
                             // with .js appended, and nested under it.
@@ -86,7 +86,7 @@ namespace EJ.DataVisualization.Editors
                         case ("11.0"):
                             if (!project.ProjectItems.Cast<ProjectItem>().Any(p => string.Equals(p.Name, "UserCode", StringComparison.OrdinalIgnoreCase)))
                             {
-                                project.ProjectItems.AddFolder("UserCode", "{6BB5F8EF-4483-11D3-8BCF-00C04F8EC28C}");
+                                project.ProjectItems.AddFolder("UserCode", EnvDTE.Constants.vsProjectItemKindPhysicalFolder);
                             }
                             // In this branch the script goes in the project's UserCode folder,
                             // named after the screen.

@@ -77,7 +77,7 @@ namespace EJ.Web.Editors
                 {
                     if (!projWithFile.ProjectItems.Cast<ProjectItem>().Any(p => string.Equals(p.Name, "Screens", StringComparison.OrdinalIgnoreCase)))
                     {
-                        projWithFile.ProjectItems.AddFolder("Screens", "{6BB5F8EF-4483-11D3-8BCF-00C04F8EC28C}");
+                        projWithFile.ProjectItems.AddFolder("Screens", EnvDTE.Constants.vsProjectItemKindPhysicalFolder);
                     }
                     filePath = dte.ActiveDocument.FullName + ".js";
                     if (!File.Exists(filePath))
@@ -90,14 +90,14 @@ namespace EJ.Web.Editors
                         projectItem.Properties.Item("DependentUpon").Value = dte.ActiveDocument.Name;
                     }
                     Content.WriteContent(CodeSnippet.GetCodeBlock(controlEntry, screenName, (propertyVal as IContentItemScreenDesignerPropertyValue<object>).ContentItem.Name, filePath), filePath);
-                    dte.ActiveDocument.ProjectItem.ProjectItems.Item(screenName + ".lsml.js").Open("{00000000-0000-0000-0000-000000000000}").Visible = true;
+                    dte.ActiveDocument.ProjectItem.ProjectItems.Item(screenName + ".lsml.js").Open(EnvDTE.Constants.vsViewKindPrimary).Visible = true;
 
                 }
                 else if (dte.Version == "11.0")
                 {
                     if (!projWithFile.ProjectItems.Cast<ProjectItem>().Any(p => string.Equals(p.Name, "UserCode", StringComparison.OrdinalIgnoreCase)))
                     {
-                        projWithFile.ProjectItems.AddFolder("UserCode", "{6BB5F8EF-4483-11D3-8BCF-00C04F8EC28C}");
+                        projWithFile.ProjectItems.AddFolder("UserCode", EnvDTE.Constants.vsProjectItemKindPhysicalFolder);
                     }
                     filePath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(projWithFile.FullName), "UserCode", screenName + ".js");
                     if (!File.Exists(filePath))
@@ -106,7 +106,7 @@ namespace EJ.Web.Editors
                         projWithFile.ProjectItems.Item("UserCode").ProjectItems.AddFromFile(filePath);
                     }
                      Content.WriteContent(CodeSnippet.GetCodeBlock(controlEntry, screenName, (propertyVal as IContentItemScreenDesignerPropertyValue<object>).ContentItem.Name, filePath), filePath);
-                     projWithFile.ProjectItems.Item("UserCode").ProjectItems.Item(screenName + ".js").Open("{00000000-0000-0000-0000-000000000000}").Visible = true;
+                     projWithFile.ProjectItems.Item("UserCode").ProjectItems.Item(screenName + ".js").Open(EnvDTE.Constants.vsViewKindPrimary).Visible = true;
                    
                 }
                 // Recorded after writing, so the next click compares the new choice against this
