@@ -46,8 +46,7 @@ namespace EJ.DataVisualization.Editors
                 {
                     // The hyperlink label is assumed to sit three first-child levels below the
                     // presenter.
-                    DependencyObject g = VisualTreeHelper.GetChild(VisualTreeHelper.GetChild(VisualTreeHelper.GetChild(child, 0), 0), 0);
-                    EditLabel = (Label)g;
+                    EditLabel = (Label)VisualTreeHelper.GetChild(VisualTreeHelper.GetChild(VisualTreeHelper.GetChild(child, 0), 0), 0);
                 }
                 else if (propertyName.EndsWith("ControlProperty:Control"))
                 {
@@ -81,7 +80,7 @@ namespace EJ.DataVisualization.Editors
                                 item.Properties.Item("DependentUpon").Value = dte.ActiveDocument.Name;
                             }
                             Content.WriteContent(CodeSnippet.GetCodeBlock(controlEntry, screenName, (propertyVal as IContentItemScreenDesignerPropertyValue<object>).ContentItem.Name, filePath), filePath);
-                            dte.ActiveDocument.ProjectItem.ProjectItems.Item((string)screenName + ".lsml.js").Open(EnvDTE.Constants.vsViewKindPrimary).Visible = true;
+                            dte.ActiveDocument.ProjectItem.ProjectItems.Item(screenName + ".lsml.js").Open(EnvDTE.Constants.vsViewKindPrimary).Visible = true;
                             break;
                         case ("11.0"):
                             if (!project.ProjectItems.Cast<ProjectItem>().Any(p => string.Equals(p.Name, "UserCode", StringComparison.OrdinalIgnoreCase)))
@@ -97,7 +96,7 @@ namespace EJ.DataVisualization.Editors
                                 project.ProjectItems.Item("UserCode").ProjectItems.AddFromFile(filePath);
                             }
                             Content.WriteContent(CodeSnippet.GetCodeBlock(controlEntry, screenName, (propertyVal as IContentItemScreenDesignerPropertyValue<object>).ContentItem.Name, filePath), filePath);
-                            project.ProjectItems.Item("UserCode").ProjectItems.Item((string)screenName + ".js").Open(EnvDTE.Constants.vsViewKindPrimary).Visible = true;
+                            project.ProjectItems.Item("UserCode").ProjectItems.Item(screenName + ".js").Open(EnvDTE.Constants.vsViewKindPrimary).Visible = true;
                             break;
                     }
                     // This runs after the write, so CodeSnippet compared against the previously

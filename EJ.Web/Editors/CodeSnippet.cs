@@ -78,8 +78,7 @@ namespace EJ.Web.Editors
         /// </summary>
         static string GetCodeTemplate(string controlname)
         {
-            string templateString = controlname;
-            switch (templateString)
+            switch (controlname)
             {
                 case "ejDatePicker":
                     return EJControlResource.ejDatePicker;

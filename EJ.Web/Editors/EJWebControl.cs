@@ -46,23 +46,22 @@ namespace EJ.Web.Editors
 
             // Walks sibling rows of the property sheet to find the render link and the selected
             // widget; every child is assumed to be a ContentPresenter holding an entry.
-            foreach (var v in (VisualTreeHelper.GetParent(propertyListView) as StackPanel).Children)
+            foreach (var child in (VisualTreeHelper.GetParent(propertyListView) as StackPanel).Children)
             {
-                var temp = (v as ContentPresenter).Content as IBindablePropertyEntry;
-                string propName = temp.Entry.PropertyName;
+                string propName = ((child as ContentPresenter).Content as IBindablePropertyEntry).Entry.PropertyName;
                 
                 if (propName.EndsWith("CustomControlRender"))
                 {
                     // The label sits three visual levels below the row, each at child index 0; a
                     // different row layout breaks this lookup.
                     EditLabel = (Label)VisualTreeHelper.GetChild(VisualTreeHelper.GetChild
-                    (VisualTreeHelper.GetChild(v as DependencyObject, 0), 0), 0);
+                    (VisualTreeHelper.GetChild(child as DependencyObject, 0), 0), 0);
                 }
                 else if (propName.EndsWith("ControlProperty:Control"))
                 {
                     // When no widget row is found, controlEntry stays null and the report viewer
                     // is used.
-                    controlEntry = (v as ContentPresenter).Content as IBindablePropertyEntry;
+                    controlEntry = (child as ContentPresenter).Content as IBindablePropertyEntry;
                 }
                 
             }
