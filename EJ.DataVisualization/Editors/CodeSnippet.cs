@@ -17,15 +17,15 @@ namespace EJ.DataVisualization.Editors
         /// </summary>
         public static string GetCodeBlock(Microsoft.LightSwitch.Designers.PropertyPages.ViewModel.IBindablePropertyEntry controlEntry, string screenName, string controlName, string filePath) 
         {
-            string path = string.Empty;
-            string codeContent = string.Empty;
-            string fileContent = string.Empty;
+            string finalString = string.Empty;
+            string newBlock = string.Empty;
+            string oldBlock = string.Empty;
             int startpos = 0;
-            string controlItem = "";
+            string renderedControl = "";
             string key = screenName + controlName;
             // The key is screen name followed by control name, the same key the templates and the
-            // edit link store under. When the key is absent, controlItem is left null.
-            RenderedList.items.TryGetValue(key, out controlItem);
+            // edit link store under. When the key is absent, renderedControl is left null.
+            RenderedList.items.TryGetValue(key, out renderedControl);
             int endPos = 0;
             int length;
           
@@ -34,30 +34,30 @@ namespace EJ.DataVisualization.Editors
             if (Content.GetFileContent(filePath).Contains(GetPattern(screenName, controlName)))
             {
                 // With no recorded control for this key, the existing block is kept untouched.
-                if (controlItem != null)
+                if (renderedControl != null)
                 {
                     // Rewrites the block only when the chosen control differs from the one last
                     // written for this key.
-                    if (controlItem != (string)controlEntry.Entry.PropertyValue.Value)
+                    if (renderedControl != (string)controlEntry.Entry.PropertyValue.Value)
                     {
                         startpos = Content.GetFileContent(filePath).IndexOf(GetPattern(screenName, controlName));
-                        path = Content.GetFileContent(filePath).Substring(startpos + GetPattern(screenName, controlName).Length);
+                        finalString = Content.GetFileContent(filePath).Substring(startpos + GetPattern(screenName, controlName).Length);
                         // The block runs from the pattern up to the next BookMark text. If there
                         // is no BookMark, it runs to the end of the file.
-                        length = path.IndexOf(Resources.EJVisualizationResource.BookMark);
-                        length = length < 0 ? path.Length : length;
+                        length = finalString.IndexOf(Resources.EJVisualizationResource.BookMark);
+                        length = length < 0 ? finalString.Length : length;
                         // Worked example: a pattern found at 10 with length 20, and a BookMark 50
                         // characters after the pattern, gives endPos 80. The block is then the 70
                         // characters starting at 10.
                         endPos = length + startpos + GetPattern(screenName, controlName).Length;
-                        fileContent = Content.GetFileContent(filePath).Substring(startpos, endPos - startpos);
-                        codeContent = string.Format(GetCodeTemplate((string)controlEntry.Entry.PropertyValue.Value), screenName, controlName);
+                        oldBlock = Content.GetFileContent(filePath).Substring(startpos, endPos - startpos);
+                        newBlock = string.Format(GetCodeTemplate((string)controlEntry.Entry.PropertyValue.Value), screenName, controlName);
                         // Replace swaps every occurrence of the old block text, not only the one
                         // found at startpos.
-                        path = Content.GetFileContent(filePath).Replace(fileContent, codeContent);
+                        finalString = Content.GetFileContent(filePath).Replace(oldBlock, newBlock);
                         // Overwrites the whole file with the updated text.
                         System.IO.StreamWriter file = new System.IO.StreamWriter(filePath);
-                        file.Write(path);
+                        file.Write(finalString);
                         file.Close();
                     }
                 }

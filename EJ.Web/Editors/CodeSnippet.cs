@@ -14,10 +14,10 @@ namespace EJ.Web.Editors
         public static string GetCodeBlock( IBindablePropertyEntry controlEntry, string screenName, string controlName, string filePath)
         {
             string finalString = string.Empty;
-            string myValue, replacevalue;
-            int count;
+            string oldBlock, newBlock;
+            int startIndex;
             int length;
-            string value="";
+            string renderedControl="";
             string keyString = screenName + controlName;
             string controlString = string.Empty;
             if (controlEntry != null)
@@ -28,7 +28,7 @@ namespace EJ.Web.Editors
             {
                 controlString = "ejReportViewer";
             }
-            RenderedList.items.TryGetValue(keyString, out value);
+            RenderedList.items.TryGetValue(keyString, out renderedControl);
             // The render marker "{screen}{control}_EJComponent" already in the file means a block
             // was written before, so nothing new is appended; an empty return makes WriteContent
             // skip the write.
@@ -36,11 +36,11 @@ namespace EJ.Web.Editors
             {
                 
                 // Only rewrites when the widget recorded for this screen and control differs from
-                // the one chosen now; a missing key leaves value null and the file untouched.
-                if (value != null && value != controlString)
+                // the one chosen now; a missing key leaves renderedControl null and the file untouched.
+                if (renderedControl != null && renderedControl != controlString)
                 {
-                    count = Content.GetFileContent(filePath).IndexOf(GetPattern(screenName, controlName));
-                    finalString = Content.GetFileContent(filePath).Substring(count + GetPattern(screenName, controlName).Length);
+                    startIndex = Content.GetFileContent(filePath).IndexOf(GetPattern(screenName, controlName));
+                    finalString = Content.GetFileContent(filePath).Substring(startIndex + GetPattern(screenName, controlName).Length);
                     // The old block runs from the marker up to the next bookmark, or to the end of
                     // the file when no bookmark follows.
                     length = finalString.IndexOf(EJControlResource.BookMark);
@@ -48,12 +48,12 @@ namespace EJ.Web.Editors
                     // Turns the length back into an absolute end index, e.g. marker at 100 with
                     // length 20 and bookmark 50 chars after it gives 170, so the old block is 70
                     // chars long.
-                    length = length + count + GetPattern(screenName, controlName).Length;
-                    myValue = Content.GetFileContent(filePath).Substring(count, length - count);
-                    replacevalue = string.Format(GetCodeTemplate(controlString), screenName, controlName);
+                    length = length + startIndex + GetPattern(screenName, controlName).Length;
+                    oldBlock = Content.GetFileContent(filePath).Substring(startIndex, length - startIndex);
+                    newBlock = string.Format(GetCodeTemplate(controlString), screenName, controlName);
                     // Replace swaps every copy of the old block text, not only the one found at
                     // the marker.
-                    finalString = Content.GetFileContent(filePath).Replace(myValue, replacevalue);
+                    finalString = Content.GetFileContent(filePath).Replace(oldBlock, newBlock);
 
                     // Overwrites the whole file with the edited text.
                     System.IO.StreamWriter objStreamWriter = new System.IO.StreamWriter(filePath);
