@@ -33,7 +33,7 @@ namespace EJ.Web.ScreenTemplates
         {
            // Stays empty when the screen has no primary data source, and in that case nothing is
            // recorded in RenderedList.
-           string control = string.Empty; 
+           string keyString = string.Empty; 
             
             // With no primary data source the template adds nothing to the screen, so the user
             // gets an empty screen and no error.
@@ -90,16 +90,16 @@ namespace EJ.Web.ScreenTemplates
                 // The key is the screen name joined directly to the element type name, for example
                 // "OrdersGrid" + "Customer" = "OrdersGridCustomer". Different pairs can produce
                 // the same key.
-                control = host.ScreenName + elementType.Name;
+                keyString = host.ScreenName + elementType.Name;
                 // Running the template again for the same key overwrites the existing entry
                 // instead of throwing on a duplicate Add.
-                if (RenderedList.items.ContainsKey(control))
+                if (RenderedList.items.ContainsKey(keyString))
                 {
-                    RenderedList.items[control] = "ejGrid";
+                    RenderedList.items[keyString] = "ejGrid";
                 }
                 else
                 {
-                    RenderedList.items.Add(control, "ejGrid");
+                    RenderedList.items.Add(keyString, "ejGrid");
                 }
             }
         }

@@ -32,7 +32,7 @@ namespace EJ.Web.ScreenTemplates
         {
            // Unlike the grid and schedule templates, this template always records a RenderedList
            // entry, even when the screen has no data source.
-           string control=string.Empty;
+           string keyString=string.Empty;
             
             //
             // Find the type of data we're binding to.
@@ -80,16 +80,16 @@ namespace EJ.Web.ScreenTemplates
             string elementName = elementType != null ? elementType.Name : "ReportViewerControl";
             // For example, screen "Sales" with no data source gives the key
             // "SalesReportViewerControl".
-            control = host.ScreenName + elementName;
+            keyString = host.ScreenName + elementName;
             // Running the template again for the same key overwrites the existing entry instead of
             // throwing on a duplicate Add.
-            if (RenderedList.items.ContainsKey(control))
+            if (RenderedList.items.ContainsKey(keyString))
             {
-                RenderedList.items[control] = "ejReportViewer";
+                RenderedList.items[keyString] = "ejReportViewer";
             }
             else
             {
-                RenderedList.items.Add(control, "ejReportViewer");
+                RenderedList.items.Add(keyString, "ejReportViewer");
             }
         }
 

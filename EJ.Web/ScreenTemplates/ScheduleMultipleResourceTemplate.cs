@@ -33,7 +33,7 @@ namespace EJ.Web.ScreenTemplates
         {
             // Stays empty when the screen has no primary data source, and in that case nothing is
             // recorded in RenderedList.
-            string control = string.Empty;
+            string keyString = string.Empty;
             
             // With no primary data source the template adds nothing to the screen, so the user
             // gets an empty screen and no error.
@@ -91,16 +91,16 @@ namespace EJ.Web.ScreenTemplates
                 // The key is the screen name joined directly to the element type name, for example
                 // "Plan" + "Appointment" = "PlanAppointment". Different pairs can produce the same
                 // key.
-                control = host.ScreenName + elementType.Name;
+                keyString = host.ScreenName + elementType.Name;
                 // Running the template again for the same key overwrites the existing entry
                 // instead of throwing on a duplicate Add.
-                if (RenderedList.items.ContainsKey(control))
+                if (RenderedList.items.ContainsKey(keyString))
                 {
-                    RenderedList.items[control] = "ejSchedule";
+                    RenderedList.items[keyString] = "ejSchedule";
                 }
                 else
                 {
-                    RenderedList.items.Add(control, "ejSchedule");
+                    RenderedList.items.Add(keyString, "ejSchedule");
                 }
             }
         }
