@@ -32,21 +32,21 @@ namespace EJ.Web.ScreenTemplates
                 ContentItem gridContentItem = host.AddContentItem(host.ScreenTabPagesContentItem, gridName, ContentItemKind.Group);
 
                 // Add Grid for editing collection
-                ContentItem editButtonContentItem = host.AddContentItem(gridContentItem, elementType.Name, host.PrimaryDataSourceProperty);
+                ContentItem collectionContentItem = host.AddContentItem(gridContentItem, elementType.Name, host.PrimaryDataSourceProperty);
 
                 // Switches the item to the custom collection control and fixes its widget to
                 // ejGrid, the same property that EJWebControl reads later.
-                editButtonContentItem.View = "EJ.Web:CollectionCustomControl";
-                host.SetControlPropertyValue(editButtonContentItem, "EJ.Web:CollectionCustomControl", "Control", "ejGrid");
+                collectionContentItem.View = "EJ.Web:CollectionCustomControl";
+                host.SetControlPropertyValue(collectionContentItem, "EJ.Web:CollectionCustomControl", "Control", "ejGrid");
 
                 // Expand the grid content item
-                host.ExpandContentItem(editButtonContentItem);
+                host.ExpandContentItem(collectionContentItem);
 
                 // Provide the required code-behind 
-                string editButtonClickCode = EJControlResource.ejGridEditing; //actual code for the control behind
+                string codeBehind = EJControlResource.ejGridEditing; //actual code for the control behind
                 // Screen name plus item name must match the element id used by the render link's
                 // code.
-                host.AddScreenCodeBehind(string.Format(editButtonClickCode, host.ScreenName, editButtonContentItem.Name));
+                host.AddScreenCodeBehind(string.Format(codeBehind, host.ScreenName, collectionContentItem.Name));
                
                 // Keyed with the element type name, the same value used as the grid item's name,
                 // so the render link finds this entry and will replace the block when another

@@ -32,20 +32,20 @@ namespace EJ.Web.ScreenTemplates
                 ContentItem gridContentItem = host.AddContentItem(host.ScreenTabPagesContentItem, gridName, ContentItemKind.Group);
 
                 // Add grid for filterting collection
-                ContentItem editButtonContentItem = host.AddContentItem(gridContentItem, elementType.Name, host.PrimaryDataSourceProperty);
+                ContentItem collectionContentItem = host.AddContentItem(gridContentItem, elementType.Name, host.PrimaryDataSourceProperty);
 
                 // Fixes the widget to ejGrid, which the render link reads when it regenerates
                 // code.
-                editButtonContentItem.View = "EJ.Web:CollectionCustomControl";
-                host.SetControlPropertyValue(editButtonContentItem, "EJ.Web:CollectionCustomControl", "Control", "ejGrid");
+                collectionContentItem.View = "EJ.Web:CollectionCustomControl";
+                host.SetControlPropertyValue(collectionContentItem, "EJ.Web:CollectionCustomControl", "Control", "ejGrid");
 
                 // Expand the grid content item
-                host.ExpandContentItem(editButtonContentItem);
+                host.ExpandContentItem(collectionContentItem);
 
                 // Provide the required code-behind for the grid
-                string editButtonClickCode = EJControlResource.ejGridFiltering; 
+                string codeBehind = EJControlResource.ejGridFiltering; 
                 // Screen name plus item name form the element id the filtering grid binds to.
-                host.AddScreenCodeBehind(string.Format(editButtonClickCode, host.ScreenName, editButtonContentItem.Name));
+                host.AddScreenCodeBehind(string.Format(codeBehind, host.ScreenName, collectionContentItem.Name));
 
 
                 // Records ejGrid, the widget set in Control, so a later widget change replaces
