@@ -50,11 +50,11 @@ namespace EJ.DataVisualization.ScreenTemplates
                 // stored in RenderedList.
                 host.SetControlPropertyValue(listItem, "EJ.DataVisualization:CollectionCustomControl", "Control", "ejMap");
                 host.ExpandContentItem(listItem);
-                string chartCode = EJ.DataVisualization.Resources.EJVisualizationResource.ejMap;
+                string mapCode = EJ.DataVisualization.Resources.EJVisualizationResource.ejMap;
 
                 // The format string takes screen name {0} and list item name {1}. Literal braces
                 // in the resource must be doubled.
-                host.AddScreenCodeBehind(string.Format(chartCode, host.ScreenName, listItem.Name));
+                host.AddScreenCodeBehind(string.Format(mapCode, host.ScreenName, listItem.Name));
                 // Screen and entity names are joined directly, for example "StoresMapTemplate" +
                 // "Store" gives "StoresMapTemplateStore".
                 key = host.ScreenName + entity.Name;

@@ -50,11 +50,11 @@ namespace EJ.DataVisualization.ScreenTemplates
                 // string goes into RenderedList below.
                 host.SetControlPropertyValue(listItem, "EJ.DataVisualization:CollectionCustomControl", "Control", "ejRangeNavigatorNumeric");
                 host.ExpandContentItem(listItem);
-                string nrnCode = EJ.DataVisualization.Resources.EJVisualizationResource.ejRangeNavigatorNumeric;
+                string rangeNavigatorNumericCode = EJ.DataVisualization.Resources.EJVisualizationResource.ejRangeNavigatorNumeric;
 
                 // The screen name fills {0} and the list item name fills {1} of the resource
                 // format string. Unescaped braces would make Format throw.
-                host.AddScreenCodeBehind(string.Format(nrnCode, host.ScreenName, listItem.Name));
+                host.AddScreenCodeBehind(string.Format(rangeNavigatorNumericCode, host.ScreenName, listItem.Name));
                 // For example, "ReadingsRangeNavigatorNumericTemplate" + "Reading" gives
                 // "ReadingsRangeNavigatorNumericTemplateReading".
                 key = host.ScreenName + entity.Name;

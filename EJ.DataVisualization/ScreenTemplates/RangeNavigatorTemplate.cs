@@ -50,11 +50,11 @@ namespace EJ.DataVisualization.ScreenTemplates
                 // written to RenderedList.
                 host.SetControlPropertyValue(listItem, "EJ.DataVisualization:CollectionCustomControl", "Control", "ejRangeNavigator");
                 host.ExpandContentItem(listItem);
-                string rnCode = EJ.DataVisualization.Resources.EJVisualizationResource.ejRangeNavigator;
+                string rangeNavigatorCode = EJ.DataVisualization.Resources.EJVisualizationResource.ejRangeNavigator;
 
                 // The format places the screen name at {0} and the list item name at {1} in the
                 // resource code.
-                host.AddScreenCodeBehind(string.Format(rnCode, host.ScreenName, listItem.Name));
+                host.AddScreenCodeBehind(string.Format(rangeNavigatorCode, host.ScreenName, listItem.Name));
                 // For example, "SalesRangeNavigatorTemplate" + "Sale" gives
                 // "SalesRangeNavigatorTemplateSale".
                 key = host.ScreenName + entity.Name;
