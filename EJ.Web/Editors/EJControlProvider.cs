@@ -31,9 +31,7 @@ namespace EJ.Web.Editors
            // DataContext.
            return new Editor();
         }
+
+        #endregion
     }
-
-
-       
-    #endregion
 }
